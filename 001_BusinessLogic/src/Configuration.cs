@@ -232,7 +232,7 @@ namespace BusinessLogic
         {
             get
             {
-                return (string.IsNullOrEmpty(Folder1) || string.IsNullOrEmpty(Folder2) || string.IsNullOrEmpty(Folder3) || string.IsNullOrEmpty(Folder4) || string.IsNullOrEmpty(Folder5));
+                return (!string.IsNullOrEmpty(Folder1) || !string.IsNullOrEmpty(Folder2) || !string.IsNullOrEmpty(Folder3) || !string.IsNullOrEmpty(Folder4) || !string.IsNullOrEmpty(Folder5));
             }
         }
         #endregion

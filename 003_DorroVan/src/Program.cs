@@ -21,7 +21,7 @@ namespace DorroVan
             try
             {
                 String AppData = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                String GALTAFENOutlookConnectorPath = AppData + "\\tiny.de\\GALTAFENOutlookConnector\\config.cfg";
+                String GALTAFENOutlookConnectorPath = AppData + "\\vendor.example\\GALTAFENOutlookConnector\\config.cfg";
 
                 String Eigene = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 String PCCCADDIEOrdnerpfad = Eigene + "\\an PC CADDIE";
