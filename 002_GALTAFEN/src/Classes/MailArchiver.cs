@@ -16,6 +16,7 @@ namespace GALTAFEN.Classes
         private NameSpace nSpace;
         private MAPIFolder mapiFolder;
         private Folders folderObj;
+        private Items sentItems;
         private bool galtaFenNextMail;
         private bool galtaFenNextMailWithAttachments;
         #region Konstruktor
@@ -23,6 +24,13 @@ namespace GALTAFEN.Classes
         {
             outlookApp = app;
             HostMajorVersion = hostMajorVersion;
+
+            // Die gesendete Kopie einer Email aus "senden und archivieren" kommt in "Gesendete
+            // Elemente" an; sentItems hält das Items-Objekt, damit sein Ereignis bestehen bleibt.
+            nSpace = outlookApp.GetNamespace("MAPI");
+            mapiFolder = nSpace.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
+            sentItems = mapiFolder.Items;
+            sentItems.ItemAdd += new ItemsEvents_ItemAddEventHandler(this.sentItems_ItemAdd);
         }
         #endregion
 
@@ -78,17 +86,9 @@ namespace GALTAFEN.Classes
 
             // Mails are filed only if the config file exists and its IsWorkable holds. Otherwise
             // the user may open the setup form, and nothing is filed.
-            if (!(File.Exists(GALTAFEN.Classes.Global.ConfigFile)) || !(GALTAFEN.BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile).IsWorkable))
+            BusinessLogic.Configuration configuration = this.LoadWorkableConfiguration();
+            if (configuration != null)
             {
-                if (System.Windows.Forms.MessageBox.Show("Das AddIn ist noch nicht vollständig konfiguriert.\nSoll das Einstellungs-Fenster geöffnet werden?", "PC CADDIE: Fehler", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
-                {
-                    GALTAFEN.Dialogs.SetupForm setup = new GALTAFEN.Dialogs.SetupForm(this.outlookApp, this.HostMajorVersion);
-                    setup.ShowDialog();
-                }                
-            }
-            else 
-            {
-                BusinessLogic.Configuration configuration = GALTAFEN.BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile);
 
                 foreach (object item in selection)
                 {
@@ -169,17 +169,9 @@ namespace GALTAFEN.Classes
             WindowsForms.ProgressDialog pd = new GALTAFEN.WindowsForms.ProgressDialog(selection.Count);
             Classes.MailAddressHelper mah = new MailAddressHelper(this.outlookApp, this.HostMajorVersion);
 
-            if (!(File.Exists(GALTAFEN.Classes.Global.ConfigFile)) || !(GALTAFEN.BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile).IsWorkable))
+            BusinessLogic.Configuration configuration = this.LoadWorkableConfiguration();
+            if (configuration != null)
             {
-                if (System.Windows.Forms.MessageBox.Show("Das AddIn ist noch nicht vollständig konfiguriert.\nSoll das Einstellungs-Fenster geöffnet werden?", "PC CADDIE: Fehler", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
-                {
-                    GALTAFEN.Dialogs.SetupForm setup = new GALTAFEN.Dialogs.SetupForm(this.outlookApp, this.HostMajorVersion);
-                    setup.ShowDialog();
-                }
-            }
-            else
-            {
-                BusinessLogic.Configuration configuration = GALTAFEN.BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile);
                 foreach (object item in selection)
                 {
                     if (item is MailItem)
@@ -238,6 +230,96 @@ namespace GALTAFEN.Classes
                     pd.IncreaseProgress();
                 } // foreach (object item in selection)
             }
+        }
+
+        /// <summary>
+        /// Lädt die Konfiguration. Ist das AddIn nicht vollständig konfiguriert, wird das
+        /// Einstellungs-Fenster angeboten und null zurückgegeben.
+        /// </summary>
+        private BusinessLogic.Configuration LoadWorkableConfiguration()
+        {
+            if (!(File.Exists(GALTAFEN.Classes.Global.ConfigFile)) || !(BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile).IsWorkable))
+            {
+                if (System.Windows.Forms.MessageBox.Show("Das AddIn ist noch nicht vollständig konfiguriert.\nSoll das Einstellungs-Fenster geöffnet werden?", "PC CADDIE: Fehler", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
+                {
+                    GALTAFEN.Dialogs.SetupForm setup = new GALTAFEN.Dialogs.SetupForm(this.outlookApp, this.HostMajorVersion);
+                    setup.ShowDialog();
+                }
+                return null;
+            }
+            return BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile);
+        }
+
+        /// <summary>
+        /// Sendet eine Email und dokumentiert ihre gesendete Kopie ohne Anhänge.
+        /// </summary>
+        /// <param name="mail">Zu sendende Email.</param>
+        public void SendAndArchiveMail(MailItem mail)
+        {
+            galtaFenNextMail = true;
+            mail.Send();
+        }
+
+        /// <summary>
+        /// Sendet eine Email und dokumentiert ihre gesendete Kopie mit Anhängen.
+        /// </summary>
+        /// <param name="mail">Zu sendende Email.</param>
+        public void SendAndArchiveWithAttachmentsMail(MailItem mail)
+        {
+            galtaFenNextMailWithAttachments = true;
+            mail.Send();
+        }
+
+        /// <summary>
+        /// Neue Email in "Gesendete Elemente": wurde sie über "senden und archivieren" gesendet,
+        /// wird sie dokumentiert.
+        /// </summary>
+        private void sentItems_ItemAdd(object item)
+        {
+            if ((galtaFenNextMail || galtaFenNextMailWithAttachments) && item is MailItem)
+            {
+                bool withAttachments = galtaFenNextMailWithAttachments;
+                galtaFenNextMail = false;
+                galtaFenNextMailWithAttachments = false;
+                this.ArchiveSentMail(item as MailItem, withAttachments);
+            }
+        }
+
+        /// <summary>
+        /// Dokumentiert eine gesendete Email nach den Regeln von ArchiveMails (ohne Anhänge) oder
+        /// ArchiveMailsWithAttachments (mit Anhängen).
+        /// </summary>
+        private void ArchiveSentMail(MailItem mail, bool withAttachments)
+        {
+            BusinessLogic.Configuration configuration = this.LoadWorkableConfiguration();
+            if (configuration == null)
+            {
+                return;
+            }
+
+            string directory = configuration.GetCurrentFolder();
+            if (configuration.AskWhenSaving)
+            {
+                WindowsForms.ChooseDirectoryDialog cdd = new GALTAFEN.WindowsForms.ChooseDirectoryDialog(configuration);
+                if (cdd.ShowDialog() == System.Windows.Forms.DialogResult.OK && !(cdd.GetSelectedPath() == string.Empty))
+                {
+                    directory = cdd.GetSelectedPath();
+                }
+                else if (!withAttachments)
+                {
+                    System.Windows.Forms.MessageBox.Show("Kein Verzeichnis gewählt. Vorgang wird abgebrochen.", "PC CADDIE");
+                    return;
+                }
+            }
+
+            mail.FlagStatus = OlFlagStatus.olFlagComplete;
+            mail.Save();
+            while (!withAttachments && mail.Attachments.Count > 0)
+            {
+                mail.Attachments[1].Delete();
+            }
+            mail.SaveAs(directory + "\\" + this.GenerateFilename(mail, true, null));
+            mail.Close(OlInspectorClose.olDiscard);
         }
         #endregion
 
