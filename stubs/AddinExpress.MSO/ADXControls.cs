@@ -56,6 +56,13 @@ namespace AddinExpress.MSO
         public string KeyTip { get; set; }
 
         public ADXRibbons Ribbons { get; set; }
+
+        /// <summary>
+        /// The host's part: the user presses the control.
+        /// </summary>
+        public virtual void PerformClick()
+        {
+        }
     }
 
     public class ADXCommandBar : ADXControl
@@ -106,10 +113,7 @@ namespace AddinExpress.MSO
 
         public event ADXClick_EventHandler Click;
 
-        /// <summary>
-        /// The host's part: the user presses the button.
-        /// </summary>
-        public void PerformClick()
+        public override void PerformClick()
         {
             if (Click != null)
             {
@@ -143,9 +147,9 @@ namespace AddinExpress.MSO
         public event ADXRibbonOnAction_EventHandler OnClick;
 
         /// <summary>
-        /// The host's part: the user presses the button, which is also the ribbon control.
+        /// The button is also the ribbon control that OnClick hands on.
         /// </summary>
-        public void PerformClick()
+        public override void PerformClick()
         {
             if (OnClick != null)
             {

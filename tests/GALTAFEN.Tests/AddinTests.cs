@@ -202,15 +202,7 @@ namespace GALTAFEN.Tests
             mail.Attachments.Add(Path.Combine(root, "plan.txt"));
             outlook.Display(mail);
 
-            ADXControl button = module.GetContainer().Components.OfType<ADXControl>().First(control => control.Caption == caption);
-            if (button is ADXRibbonButton)
-            {
-                ((ADXRibbonButton)button).PerformClick();
-            }
-            else
-            {
-                ((ADXCommandBarButton)button).PerformClick();
-            }
+            Button<ADXControl>(caption).PerformClick();
 
             Assert.True(mail.Sent);
             Assert.Equal(1, outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Count);
