@@ -89,7 +89,6 @@ namespace GALTAFEN.Classes
             BusinessLogic.Configuration configuration = this.LoadWorkableConfiguration();
             if (configuration != null)
             {
-
                 foreach (object item in selection)
                 {
                     if (item is MailItem)
