@@ -19,7 +19,6 @@ namespace AddinExpress.MSO
 
     public enum ADXRibbonXControlSize
     {
-        adxRibbonControlSizeRegular = 0,
         adxRibbonControlSizeLarge = 1
     }
 

@@ -13,16 +13,13 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlInspectorClose
     {
-        olSave = 0,
-        olDiscard = 1,
-        olPromptForSave = 2
+        olDiscard = 1
     }
 
     public enum OlFlagStatus
     {
         olNoFlag = 0,
-        olFlagComplete = 1,
-        olFlagMarked = 2
+        olFlagComplete = 1
     }
 
     public class MailItem : ComObject
@@ -98,11 +95,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void Close(OlInspectorClose saveMode)
         {
-            if (saveMode == OlInspectorClose.olSave)
-            {
-                Save();
-            }
-            else if (saveMode == OlInspectorClose.olDiscard && savedAttachments != null)
+            if (saveMode == OlInspectorClose.olDiscard && savedAttachments != null)
             {
                 Subject = savedSubject;
                 Body = savedBody;
