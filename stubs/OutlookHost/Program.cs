@@ -169,13 +169,14 @@ namespace OutlookHost
                         }
                         // As Outlook gives an add-in its own folder to load from, what the add-in
                         // needs is resolved from its assembly's folder.
-                        string folder = Path.GetDirectoryName((string)addin.GetValue("Assembly"));
+                        string assembly = (string)addin.GetValue("Assembly");
+                        string folder = Path.GetDirectoryName(assembly);
                         AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
                         {
                             string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
                             return File.Exists(file) ? Assembly.LoadFrom(file) : null;
                         };
-                        Type type = Assembly.LoadFrom((string)addin.GetValue("Assembly")).GetType((string)addin.GetValue("Class"));
+                        Type type = Assembly.LoadFrom(assembly).GetType((string)addin.GetValue("Class"));
                         ADXAddinModule module = (ADXAddinModule)Activator.CreateInstance(type);
                         module.Connect(outlook);
                         Console.WriteLine("Add-in " + module.AddinName + " (" + progId + ")");
