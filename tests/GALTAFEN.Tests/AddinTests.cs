@@ -213,6 +213,22 @@ namespace GALTAFEN.Tests
         }
 
         [Fact]
+        public void ChooseDirectoryMapsEntriesToTheFoldersThatAreSet()
+        {
+            Configuration config = new Configuration { Folder1 = "/eins", Folder1Name = "Eins", Folder3 = "/drei", Folder3Name = "Drei", ActiveFolder = 3 };
+
+            using (WindowsForms.ChooseDirectoryDialog dialog = new WindowsForms.ChooseDirectoryDialog(config))
+            {
+                ComboBox entries = (ComboBox)dialog.Controls.Find("directoryComboBox", true)[0];
+                Assert.Equal("Drei (/drei)", entries.SelectedItem);
+                Assert.Equal("/drei", dialog.GetSelectedPath());
+
+                entries.SelectedIndex = 0;
+                Assert.Equal("/eins", dialog.GetSelectedPath());
+            }
+        }
+
+        [Fact]
         public void SettingsShowFileAndSaveOnlyOnSpeichern()
         {
             WriteSettings("me@example.org");

@@ -157,6 +157,10 @@ namespace GALTAFEN.Classes
                     pd.IncreaseProgress();
                 } //foreach (object item in selection)
             }
+            else
+            {
+                pd.Close();
+            }
         }
 
         /// <summary>
@@ -228,6 +232,10 @@ namespace GALTAFEN.Classes
                     }
                     pd.IncreaseProgress();
                 } // foreach (object item in selection)
+            }
+            else
+            {
+                pd.Close();
             }
         }
 

@@ -14,6 +14,11 @@ namespace GALTAFEN.WindowsForms
         private BusinessLogic.Configuration configuration;
 
         /// <summary>
+        /// Nummern der Verzeichnisse (1 bis 5) in der Reihenfolge der Einträge in der ComboBox.
+        /// </summary>
+        private System.Collections.Generic.List<int> folderNumbers = new System.Collections.Generic.List<int>();
+
+        /// <summary>
         /// Konstruktor
         /// </summary>
         /// <param name="configuration">Konfiguration des AddIns.</param>
@@ -32,10 +37,10 @@ namespace GALTAFEN.WindowsForms
         /// <returns></returns>
         public string GetSelectedPath()
         {
-            // Index 0 to 4 maps to Folder1 to Folder5. Any other index, such as -1 with nothing
-            // selected, returns the empty string, which the caller treats as no choice.
+            // The selected entry's folder number 1 to 5 maps to Folder1 to Folder5. With nothing
+            // selected (-1), the empty string is returned, which the caller treats as no choice.
             string result = string.Empty;
-            switch (directoryComboBox.SelectedIndex)
+            switch (directoryComboBox.SelectedIndex < 0 ? -1 : this.folderNumbers[directoryComboBox.SelectedIndex] - 1)
             {
 
                 case 0:
@@ -65,26 +70,31 @@ namespace GALTAFEN.WindowsForms
             if (!String.IsNullOrEmpty(this.configuration.Folder1))
             {
                 this.directoryComboBox.Items.Add(this.configuration.Folder1Name + " (" + this.configuration.Folder1 + ")");
+                this.folderNumbers.Add(1);
             }
             if (!String.IsNullOrEmpty(this.configuration.Folder2))
             {
                 this.directoryComboBox.Items.Add(this.configuration.Folder2Name + " (" + this.configuration.Folder2 + ")");
+                this.folderNumbers.Add(2);
             }
             if (!String.IsNullOrEmpty(this.configuration.Folder3))
             {
                 this.directoryComboBox.Items.Add(this.configuration.Folder3Name + " (" + this.configuration.Folder3 + ")");
+                this.folderNumbers.Add(3);
             }
             if (!String.IsNullOrEmpty(this.configuration.Folder4))
             {
                 this.directoryComboBox.Items.Add(this.configuration.Folder4Name + " (" + this.configuration.Folder4 + ")");
+                this.folderNumbers.Add(4);
             }
             if (!String.IsNullOrEmpty(this.configuration.Folder5))
             {
                 this.directoryComboBox.Items.Add(this.configuration.Folder5Name + " (" + this.configuration.Folder5 + ")");
+                this.folderNumbers.Add(5);
             }
 
-            // ActiveFolder is 1-based: 1 preselects the first entry.
-            this.directoryComboBox.SelectedIndex = this.configuration.ActiveFolder - 1;
+            // The active folder's entry is preselected; if the active folder is not set, none is.
+            this.directoryComboBox.SelectedIndex = this.folderNumbers.IndexOf(this.configuration.ActiveFolder);
         }
 
         private void okButton_Click(object sender, EventArgs e)
