@@ -39,7 +39,7 @@ namespace OutlookHost
                 Console.WriteLine("Kein Add-in registriert (LoadBehavior 3).");
                 return 1;
             }
-            Console.WriteLine("Befehle: list | select <Nr> ... | compose <An>; <Betreff>; <Text> | press <Schaltfläche> | quit");
+            Console.WriteLine("Befehle: list | select <Nr> ... | compose <An>; <Betreff>; <Text>[; <Datei> ...] | press <Schaltfläche> | quit");
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
@@ -238,16 +238,20 @@ namespace OutlookHost
                     Console.WriteLine(selection.Count + " Mail(s) ausgewählt.");
                     break;
                 case "compose":
-                    string[] parts = argument.Split(new[] { ';' }, 3);
+                    string[] parts = argument.Split(';');
                     if (parts.Length < 3)
                     {
-                        Console.WriteLine("compose <An>; <Betreff>; <Text>");
+                        Console.WriteLine("compose <An>; <Betreff>; <Text>[; <Datei> ...]");
                         break;
                     }
                     MailItem mail = outlook.CreateItem(OlItemType.olMailItem);
                     AddRecipients(mail, parts[0]);
                     mail.Subject = parts[1].Trim();
                     mail.Body = parts[2].Trim();
+                    foreach (string file in parts.Skip(3))
+                    {
+                        mail.Attachments.Add(file.Trim());
+                    }
                     outlook.Display(mail);
                     Console.WriteLine("Neue Mail im Fenster: " + mail.Subject);
                     break;
