@@ -245,7 +245,8 @@ namespace GALTAFEN.Classes
         /// </summary>
         private BusinessLogic.Configuration LoadWorkableConfiguration()
         {
-            if (!(File.Exists(GALTAFEN.Classes.Global.ConfigFile)) || !(BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile).IsWorkable))
+            BusinessLogic.Configuration configuration = BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile);
+            if (!(File.Exists(GALTAFEN.Classes.Global.ConfigFile)) || !(configuration.IsWorkable))
             {
                 if (System.Windows.Forms.MessageBox.Show("Das AddIn ist noch nicht vollständig konfiguriert.\nSoll das Einstellungs-Fenster geöffnet werden?", "PC CADDIE: Fehler", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
                 {
@@ -254,7 +255,7 @@ namespace GALTAFEN.Classes
                 }
                 return null;
             }
-            return BusinessLogic.Configuration.LoadConfig(GALTAFEN.Classes.Global.ConfigFile);
+            return configuration;
         }
 
         /// <summary>
