@@ -51,6 +51,7 @@ namespace Microsoft.Office.Interop.Outlook
             return mail;
         }
 
+        // A method, since Mono's COM proxy can't store a field from outside the object.
         internal void Wrap(MailItem wrapper)
         {
             self = wrapper;
