@@ -146,10 +146,11 @@ namespace BusinessLogic
         {
             try
             {
-                Stream targetStream = File.Open(path, FileMode.Create);
-                BinaryFormatter Binaryformatter = new BinaryFormatter();
-                Binaryformatter.Serialize(targetStream, this);
-                targetStream.Close();
+                using (Stream targetStream = File.Open(path, FileMode.Create))
+                {
+                    BinaryFormatter Binaryformatter = new BinaryFormatter();
+                    Binaryformatter.Serialize(targetStream, this);
+                }
                 return true;
             }
             catch (Exception ex)
@@ -167,10 +168,11 @@ namespace BusinessLogic
                 try
                 {
 
-                    Stream targetStream = File.Open(path, FileMode.Open);
-                    BinaryFormatter Binaryformatter = new BinaryFormatter();
-                    config = (Configuration)Binaryformatter.Deserialize(targetStream);
-                    targetStream.Close();
+                    using (Stream targetStream = File.Open(path, FileMode.Open))
+                    {
+                        BinaryFormatter Binaryformatter = new BinaryFormatter();
+                        config = (Configuration)Binaryformatter.Deserialize(targetStream);
+                    }
                     return config;
 
                 }

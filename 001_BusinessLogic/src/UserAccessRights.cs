@@ -153,6 +153,7 @@ namespace BusinessLogic
             set
             {
                 pFileInfo = new FileInfo(value);
+                ResetRights();
                 InitializeRights();
             }
         }
