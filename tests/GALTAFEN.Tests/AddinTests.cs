@@ -148,7 +148,7 @@ namespace GALTAFEN.Tests
         [Fact]
         public void ArchiveNamesMailFromOwnAddressAfterRecipient()
         {
-            WriteSettings("me@example.org");
+            WriteSettings("Me@Example.org");
             Connect();
             outlook.ActiveExplorer().Selection.Add(ReceivedMail("Ich", "me@example.org", "club@example.org"));
 
@@ -173,6 +173,33 @@ namespace GALTAFEN.Tests
                 Assert.Equal("plan.txt", ((MsgReader.Outlook.Storage.Attachment)filed.Attachments.Single()).FileName);
             }
             Assert.Equal(OlFlagStatus.olFlagComplete, mail.FlagStatus);
+        }
+
+        [Fact]
+        public void ArchiveWithAttachmentsFilesNothingWhenFolderChoiceIsCancelled()
+        {
+            Directory.CreateDirectory(Global.ConfigFolder);
+            new Configuration { Folder1 = dataFolder, Folder1Name = "Daten", ActiveFolder = 1, AskWhenSaving = true }.SaveConfig(Global.ConfigFile);
+            Connect();
+            MailItem mail = ReceivedMail("Anna", "anna@example.org", "me@example.org");
+            outlook.ActiveExplorer().Selection.Add(mail);
+            MailItem composed = outlook.CreateItem(OlItemType.olMailItem);
+            composed.Recipients.Add("Club", "club@example.org");
+
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                // Each modal window is cancelled as it opens: the folder choice, then the message
+                // box that tells of it.
+                timer.Tick += (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.DialogResult = DialogResult.Cancel);
+                timer.Start();
+                Button<ADXCommandBarButton>("an PC CADDIE senden (mit Anhang)").PerformClick();
+                outlook.Display(composed);
+                Button<ADXControl>("senden und mit PC CADDIE archivieren (mit Anhang)").PerformClick();
+            }
+
+            Assert.True(composed.Sent);
+            Assert.Empty(Directory.GetFiles(dataFolder));
+            Assert.NotEqual(OlFlagStatus.olFlagComplete, mail.FlagStatus);
         }
 
         [Fact]

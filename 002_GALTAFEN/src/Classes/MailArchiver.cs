@@ -105,8 +105,9 @@ namespace GALTAFEN.Classes
                         sender = mah.GetAddress(sender);
                         // If the sender is one of the user's own addresses, the mail was sent by
                         // the user. The first recipient then becomes the counterpart and the name
-                        // ends in S. Matching here is exact and case-sensitive.
-                        if (configuration.OwnAddresses.Contains(sender))
+                        // ends in S. Configured addresses are resolved, trimmed and compared
+                        // case-insensitively, as in ArchiveMailsWithAttachments.
+                        if (configuration.OwnAddresses.Any(address => mah.GetAddress(address).Trim().ToLower() == sender.ToLower()))
                         {
                             sender = mah.GetAddress(mail.Recipients[1].AddressEntry.Address);
                             sentByMe = true;
@@ -208,6 +209,13 @@ namespace GALTAFEN.Classes
                             if (cdd.ShowDialog() == System.Windows.Forms.DialogResult.OK && !(cdd.GetSelectedPath() == String.Empty))
                             {
                                 directory = cdd.GetSelectedPath();
+                            }
+                            else
+                            {
+                                // As in ArchiveMails, Cancel or an empty choice skips only this mail.
+                                System.Windows.Forms.MessageBox.Show("Kein Verzeichnis gewählt. Vorgang wird abgebrochen.", "PC CADDIE");
+                                pd.IncreaseProgress();
+                                continue;
                             }
                         }
 
@@ -313,7 +321,7 @@ namespace GALTAFEN.Classes
                 {
                     directory = cdd.GetSelectedPath();
                 }
-                else if (!withAttachments)
+                else
                 {
                     System.Windows.Forms.MessageBox.Show("Kein Verzeichnis gewählt. Vorgang wird abgebrochen.", "PC CADDIE");
                     return;
