@@ -353,15 +353,19 @@ namespace GALTAFEN
         {
             // HostMajorVersion is passed so the dialog can adapt to the running Outlook version;
             // ShowDialog blocks the add-in until the form is closed.
-            GALTAFEN.Dialogs.SetupForm form = new Dialogs.SetupForm(this.OutlookApp, this.HostMajorVersion);
-            form.ShowDialog();
+            using (GALTAFEN.Dialogs.SetupForm form = new Dialogs.SetupForm(this.OutlookApp, this.HostMajorVersion))
+            {
+                form.ShowDialog();
+            }
         }
 
         // PC CADDIE "Einstellungen" command bar button in the Windows system command bar
         private void galtaFen_Setup_Click(object sender)
         {
-            GALTAFEN.Dialogs.SetupForm form = new Dialogs.SetupForm(this.OutlookApp, this.HostMajorVersion);
-            form.ShowDialog();
+            using (GALTAFEN.Dialogs.SetupForm form = new Dialogs.SetupForm(this.OutlookApp, this.HostMajorVersion))
+            {
+                form.ShowDialog();
+            }
         }
 
         /**
@@ -477,6 +481,10 @@ namespace GALTAFEN
                 // Saving after the reset means a failure while saving leaves the flag already
                 // cleared.
                 conf.SaveConfig(Classes.Global.ConfigFile);
+            }
+            if (k != null)
+            {
+                k.Close();
             }
 
             // initialize Mail Archiver

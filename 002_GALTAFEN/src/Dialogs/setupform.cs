@@ -478,63 +478,73 @@ namespace GALTAFEN.Dialogs
                         choosenFolder = ShowFolderChooser(dataFolder1RadioButton);
                         if (choosenFolder.Success == true)
                         {
-                            var nameprompt = new WindowsForms.NamePrompt();
-                            nameprompt.ShowDialog();
-                            if (nameprompt.DialogResult == DialogResult.OK)
+                            using (var nameprompt = new WindowsForms.NamePrompt())
                             {
-                                // If the name prompt is cancelled, the folder's previous name
-                                // stays, even though the path on the radio button has already
-                                // changed.
-                                folder1Name.Text = nameprompt.GetFoldername;
-                            }                            
+                                nameprompt.ShowDialog();
+                                if (nameprompt.DialogResult == DialogResult.OK)
+                                {
+                                    // If the name prompt is cancelled, the folder's previous name
+                                    // stays, even though the path on the radio button has already
+                                    // changed.
+                                    folder1Name.Text = nameprompt.GetFoldername;
+                                }                            
+                            }
                         }
                         break;
                     case "2":
                         choosenFolder = ShowFolderChooser(dataFolder2RadioButton);
                         if (choosenFolder.Success == true)
                         {
-                            var nameprompt = new WindowsForms.NamePrompt();
-                            nameprompt.ShowDialog();
-                            if (nameprompt.DialogResult == DialogResult.OK)
+                            using (var nameprompt = new WindowsForms.NamePrompt())
                             {
-                                folder2Name.Text = nameprompt.GetFoldername;
-                            }                            
+                                nameprompt.ShowDialog();
+                                if (nameprompt.DialogResult == DialogResult.OK)
+                                {
+                                    folder2Name.Text = nameprompt.GetFoldername;
+                                }                            
+                            }
                         }
                         break;
                     case "3":
                         choosenFolder = ShowFolderChooser(dataFolder3RadioButton);
                         if (choosenFolder.Success == true)
                         {
-                            var nameprompt = new WindowsForms.NamePrompt();
-                            nameprompt.ShowDialog();
-                            if (nameprompt.DialogResult == DialogResult.OK)
+                            using (var nameprompt = new WindowsForms.NamePrompt())
                             {
-                                folder3Name.Text = nameprompt.GetFoldername;
-                            }                                                                              
+                                nameprompt.ShowDialog();
+                                if (nameprompt.DialogResult == DialogResult.OK)
+                                {
+                                    folder3Name.Text = nameprompt.GetFoldername;
+                                }                                                                              
+                            }
                         }
                         break;
                     case "4":
                         choosenFolder = ShowFolderChooser(dataFolder4RadioButton);
                         if (choosenFolder.Success == true)
                         {
-                            var nameprompt = new WindowsForms.NamePrompt();
-                            nameprompt.ShowDialog();
-                            if (nameprompt.DialogResult == DialogResult.OK)
+                            using (var nameprompt = new WindowsForms.NamePrompt())
                             {
-                                folder4Name.Text = nameprompt.GetFoldername;
-                            }                                 
+                                nameprompt.ShowDialog();
+                                if (nameprompt.DialogResult == DialogResult.OK)
+                                {
+                                    folder4Name.Text = nameprompt.GetFoldername;
+                                }                                 
+                            }
                         }
                         break;
                     case "5":
                         choosenFolder = ShowFolderChooser(dataFolder5RadioButton);
                         if (choosenFolder.Success == true)
                         {
-                            var nameprompt = new WindowsForms.NamePrompt();
-                            nameprompt.ShowDialog();
-                            if (nameprompt.DialogResult == DialogResult.OK)
+                            using (var nameprompt = new WindowsForms.NamePrompt())
                             {
-                                folder5Name.Text = nameprompt.GetFoldername;
-                            }             
+                                nameprompt.ShowDialog();
+                                if (nameprompt.DialogResult == DialogResult.OK)
+                                {
+                                    folder5Name.Text = nameprompt.GetFoldername;
+                                }             
+                            }
                         }
                         break;
                 }
@@ -544,41 +554,42 @@ namespace GALTAFEN.Dialogs
 
         private ChoosenFolder ShowFolderChooser(RadioButton radioButton)
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-
-            // A cancelled browser falls through to the "Canceled" result with Success false.
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
             {
-                DirectoryInfo directoryInfo = new DirectoryInfo(folderBrowserDialog.SelectedPath);
-                UserAccessRights rights = new UserAccessRights(directoryInfo.FullName);
+                // A cancelled browser falls through to the "Canceled" result with Success false.
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+                {
+                    DirectoryInfo directoryInfo = new DirectoryInfo(folderBrowserDialog.SelectedPath);
+                    UserAccessRights rights = new UserAccessRights(directoryInfo.FullName);
 
-                // Only folders where the user can create files are accepted. On rejection the
-                // radio text, and with it the saved path, stays as it was.
-                if (rights.CanCreateFiles == true)
-                {
-                    // The radio button's text is the only place the chosen path is kept.
-                    // saveSettingsButton_Click reads it back from there.
-                    radioButton.Text = folderBrowserDialog.SelectedPath;
-                    var choosenFolder = new ChoosenFolder();
-                    choosenFolder.Success = true;
-                    choosenFolder.DirectoryInfo = directoryInfo;
-                    return choosenFolder;
+                    // Only folders where the user can create files are accepted. On rejection the
+                    // radio text, and with it the saved path, stays as it was.
+                    if (rights.CanCreateFiles == true)
+                    {
+                        // The radio button's text is the only place the chosen path is kept.
+                        // saveSettingsButton_Click reads it back from there.
+                        radioButton.Text = folderBrowserDialog.SelectedPath;
+                        var choosenFolder = new ChoosenFolder();
+                        choosenFolder.Success = true;
+                        choosenFolder.DirectoryInfo = directoryInfo;
+                        return choosenFolder;
+                    }
+                    else
+                    {
+                        MessageBox.Show(Resources.SetupInsufficientRights, Resources.ErrorBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        var choosenFolder = new ChoosenFolder();
+                        choosenFolder.Success = false;
+                        choosenFolder.DirectoryInfo = null;
+                        choosenFolder.ErrorString = "InsufficientPermissions";
+                        return choosenFolder;
+                    }
                 }
-                else
-                {
-                    MessageBox.Show(Resources.SetupInsufficientRights, Resources.ErrorBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    var choosenFolder = new ChoosenFolder();
-                    choosenFolder.Success = false;
-                    choosenFolder.DirectoryInfo = null;
-                    choosenFolder.ErrorString = "InsufficientPermissions";
-                    return choosenFolder;
-                }
+                var choosenFolderDefault = new ChoosenFolder();
+                choosenFolderDefault.Success = false;
+                choosenFolderDefault.DirectoryInfo = null;
+                choosenFolderDefault.ErrorString = "Canceled";
+                return choosenFolderDefault;
             }
-            var choosenFolderDefault = new ChoosenFolder();
-            choosenFolderDefault.Success = false;
-            choosenFolderDefault.DirectoryInfo = null;
-            choosenFolderDefault.ErrorString = "Canceled";
-            return choosenFolderDefault;
         }
 
         private void cancelButton_Click(object sender, EventArgs e)
@@ -736,14 +747,22 @@ namespace GALTAFEN.Dialogs
                         {
                             MailItem mailItem = (MailItem)item;
                             MailItem replyToMailItem = mailItem.Reply();
-                            // Reply() addresses the reply to the sender of the scanned mail, so
-                            // recipient 1 of the reply (Recipients is 1-based) is that sender.
-                            // GetAddress turns its address entry into the text stored in the list.
-                            string replyAdress = mailAddressHelper.GetAddress(replyToMailItem.Recipients[1].AddressEntry.Address);
-                            // The reply is discarded so no draft is left behind, then released at
-                            // once so each loop pass holds no extra COM references.
-                            replyToMailItem.Close(OlInspectorClose.olDiscard);
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(replyToMailItem);
+                            string replyAdress;
+                            try
+                            {
+                                // Reply() addresses the reply to the sender of the scanned mail, so
+                                // recipient 1 of the reply (Recipients is 1-based) is that sender.
+                                // GetAddress turns its address entry into the text stored in the list.
+                                replyAdress = mailAddressHelper.GetAddress(replyToMailItem.Recipients[1].AddressEntry.Address);
+                            }
+                            finally
+                            {
+                                // The reply is discarded so no draft is left behind, then released at
+                                // once so each loop pass holds no extra COM references, also when
+                                // the lookup throws.
+                                replyToMailItem.Close(OlInspectorClose.olDiscard);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(replyToMailItem);
+                            }
 
                             // Only addresses not already listed are added, so scanning the same
                             // folder twice adds nothing new.
