@@ -15,7 +15,6 @@ namespace GALTAFEN.Classes
         private _Application outlookApp;
         private NameSpace nSpace;
         private MAPIFolder mapiFolder;
-        private Folders folderObj;
         private Items sentItems;
         private bool galtaFenNextMail;
         private bool galtaFenNextMailWithAttachments;

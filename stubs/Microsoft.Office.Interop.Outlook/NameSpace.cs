@@ -72,10 +72,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Folders : ComObject
-    {
-    }
-
     public class MAPIFolder : ComObject
     {
         static MAPIFolder()
