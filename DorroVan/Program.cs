@@ -33,11 +33,10 @@ namespace DorroVan
 
                 // /f and /e consume the following argument as their value, so that argument is
                 // never parsed as an option itself, even if it reads "/d".
-                int areg = args.Length;
-                for (int i = 0; i < areg; i++)
+                for (int i = 0; i < args.Length; i++)
                 {
-                    String ar = args[i].ToLower();
-                    switch (ar)
+                    String argument = args[i].ToLower();
+                    switch (argument)
                     {
                         case "/d":
                             {
@@ -48,7 +47,7 @@ namespace DorroVan
                         case "/f":
                             {
                                 Console.WriteLine("Parameter /f gefunden");
-                                if (i + 1 < areg)
+                                if (i + 1 < args.Length)
                                 {
                                     i++;
                                     CustomConfigPath = args[i];
@@ -63,7 +62,7 @@ namespace DorroVan
                         case "/e":
                             {
                                 Console.WriteLine("Parameter /e gefunden");
-                                if (i + 1 < areg)
+                                if (i + 1 < args.Length)
                                 {
                                     i++;
                                     CustomExportFolder = args[i];
