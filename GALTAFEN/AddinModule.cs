@@ -374,16 +374,16 @@ namespace GALTAFEN
         private void AddinModule_AddinInitialize(object sender, EventArgs e)
         {
             // The key is opened writable so the one-shot OutlookReloadConfig flag can be reset
-            // below; k is null when the key does not exist, and every registry read further down
+            // below; key is null when it does not exist, and every registry read further down
             // is guarded by that.
-            RegistryKey k = Registry.CurrentUser.OpenSubKey("SOFTWARE\\SSS\\PC CADDIE", true);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\SSS\\PC CADDIE", true);
             bool loadRegKey = false;
-            if (k != null && k.GetValue("OutlookReloadConfig") != null)
+            if (key != null && key.GetValue("OutlookReloadConfig") != null)
             {
                 // Convert.ToBoolean on a DWord boxes an int, so any non-zero value requests a
                 // reload; a string value other than "True" or "False" throws here and aborts
                 // initialization before the archiver is created.
-                loadRegKey = Convert.ToBoolean(k.GetValue("OutlookReloadConfig"));
+                loadRegKey = Convert.ToBoolean(key.GetValue("OutlookReloadConfig"));
             }
             /*
              * First check if config folder and file exists
@@ -398,40 +398,39 @@ namespace GALTAFEN
             if (!File.Exists(Classes.Global.ConfigFile) || loadRegKey)
             {
                 // Defaults for a missing or empty registry key: folder 1 active and a prompt
-                // before saving. A config file is written even when k is null, so the file always
+                // before saving. A config file is written even when key is null, so the file always
                 // exists after this block.
                 Configuration conf = new Configuration();
                 conf.ActiveFolder = 1;
                 conf.AskWhenSaving = true;
-                if (k != null)
+                if (key != null)
                 {
-                    string folder1 = Convert.ToString(k.GetValue("OutlookFolder1"));
-                    string folder2 = Convert.ToString(k.GetValue("OutlookFolder2"));
-                    string folder3 = Convert.ToString(k.GetValue("OutlookFolder3"));
-                    string folder4 = Convert.ToString(k.GetValue("OutlookFolder4"));
-                    string folder5 = Convert.ToString(k.GetValue("OutlookFolder5"));
+                    string folder1 = Convert.ToString(key.GetValue("OutlookFolder1"));
+                    string folder2 = Convert.ToString(key.GetValue("OutlookFolder2"));
+                    string folder3 = Convert.ToString(key.GetValue("OutlookFolder3"));
+                    string folder4 = Convert.ToString(key.GetValue("OutlookFolder4"));
+                    string folder5 = Convert.ToString(key.GetValue("OutlookFolder5"));
 
                     // Convert.ToString turns a missing value into an empty string, so absent
                     // folders and names are stored as empty rather than null.
-                    string folder1Name = Convert.ToString(k.GetValue("OutlookFolder1Name"));
-                    string folder2Name = Convert.ToString(k.GetValue("OutlookFolder2Name"));
-                    string folder3Name = Convert.ToString(k.GetValue("OutlookFolder3Name"));
-                    string folder4Name = Convert.ToString(k.GetValue("OutlookFolder4Name"));
-                    string folder5Name = Convert.ToString(k.GetValue("OutlookFolder5Name"));
+                    string folder1Name = Convert.ToString(key.GetValue("OutlookFolder1Name"));
+                    string folder2Name = Convert.ToString(key.GetValue("OutlookFolder2Name"));
+                    string folder3Name = Convert.ToString(key.GetValue("OutlookFolder3Name"));
+                    string folder4Name = Convert.ToString(key.GetValue("OutlookFolder4Name"));
+                    string folder5Name = Convert.ToString(key.GetValue("OutlookFolder5Name"));
 
-                    if (k.GetValue("OutlookAskWhenSaving") != null)
+                    if (key.GetValue("OutlookAskWhenSaving") != null)
                     {
                         // The registry stores this as a number, so it goes through Int32 first; 0
                         // disables the prompt and any other value enables it.
-                        bool askWhenSaving = Convert.ToBoolean(Convert.ToInt32(k.GetValue("OutlookAskWhenSaving")));
-                        conf.AskWhenSaving = askWhenSaving;
+                        conf.AskWhenSaving = Convert.ToBoolean(Convert.ToInt32(key.GetValue("OutlookAskWhenSaving")));
                     }
-                    string ownAddresses = Convert.ToString(k.GetValue("OutlookOwnAddresses"));
+                    string ownAddresses = Convert.ToString(key.GetValue("OutlookOwnAddresses"));
 
                     int activeFolder;
                     // A missing or non-numeric OutlookActiveFolder leaves the default of 1 in
                     // place.
-                    if (Int32.TryParse(Convert.ToString(k.GetValue("OutlookActiveFolder")), out activeFolder))
+                    if (Int32.TryParse(Convert.ToString(key.GetValue("OutlookActiveFolder")), out activeFolder))
                     {
                         conf.ActiveFolder = activeFolder;
                     }
@@ -472,19 +471,19 @@ namespace GALTAFEN
 
                     // The flag is cleared only after the settings have been read, so a reload
                     // happens once per request instead of on every start.
-                    if (k.GetValue("OutlookReloadConfig") != null)
+                    if (key.GetValue("OutlookReloadConfig") != null)
                     {
                         // reset value
-                        k.SetValue("OutlookReloadConfig", 0, RegistryValueKind.DWord);
+                        key.SetValue("OutlookReloadConfig", 0, RegistryValueKind.DWord);
                     }
                 }
                 // Saving after the reset means a failure while saving leaves the flag already
                 // cleared.
                 conf.SaveConfig(Classes.Global.ConfigFile);
             }
-            if (k != null)
+            if (key != null)
             {
-                k.Close();
+                key.Close();
             }
 
             // initialize Mail Archiver
